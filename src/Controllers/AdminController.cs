@@ -151,7 +151,7 @@ namespace belletra.com.Controllers
         {
             shop s = db.shops.First(c => c.Id == id);
             s.OpenStatus = "pending";
-            shopproduct p=db.shopproducts.First(c=>c.pid==id);
+            shopproduct p=db.shopproducts.First(c=>c.sid==id);
             shopowner so=db.shopowners.First(c=>c.sid==p.sid);
             Request r = new Request();
             r.uid = so.Id;
