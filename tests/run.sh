@@ -14,7 +14,7 @@ INSERT INTO shopowner (name, contact, email, sid) VALUES ('Ann', '1', 'a@x', 1),
 INSERT INTO shopproduct VALUES (3, 1), (5, 3);
 INSERT INTO request (uid) VALUES (2), (4);" >/dev/null
 t "login" "$(g Login)" 'name="pass"'
-t "sign-in" "$(g Admin -d 'name=boss&pass=pw' | grep -c 'Alpha\|Gamma\|Beta\|Delta')" '^2$'
+t "sign-in" "$(g Admin -d 'name=boss&pass=pw' | grep -o 'Alpha\|Gamma\|Beta\|Delta' | xargs)" '^Alpha Gamma$'
 t "session" "$(g Admin)" 'Gamma'
 t "wrong password" "$(curl -si $U/Admin/Admin -d 'name=boss&pass=no')" 'Location: /'
 t "empty fields" "$(curl -si $U/Admin/Admin -d '')" 'Location: /'
