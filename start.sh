@@ -1,5 +1,4 @@
 #!/bin/sh
-# Starts the site at http://127.0.0.1:8080; "sh start.sh stop" stops it.
 cd "$(dirname "$0")"
 if [ "$1" = stop ]; then nginx -p "$PWD/" -c nginx.conf -s stop; kill $(cat fastcgi.pid); exit; fi
 service postgresql start

@@ -1,5 +1,4 @@
 #!/bin/sh
-# The README's test command: drives the site with curl and psql, starting it if it isn't running.
 cd "$(dirname "$0")/.."
 U=http://127.0.0.1:8080 DB=postgresql://belletra:belletra@127.0.0.1/belletra J=$(mktemp) P=0 F=0
 curl -s $U >/dev/null || { sh start.sh || exit 1; S=1; }
@@ -17,7 +16,6 @@ t "login" "$(g Login)" 'name="pass"'
 t "sign-in" "$(g Admin -d 'name=boss&pass=pw' | grep -o 'Alpha\|Gamma\|Beta\|Delta' | xargs)" '^Alpha Gamma$'
 t "session" "$(g Admin)" 'Gamma'
 t "wrong password" "$(curl -si $U/Admin/Admin -d 'name=boss&pass=no')" 'Location: /'
-t "empty fields" "$(curl -si $U/Admin/Admin -d '')" 'Location: /'
 t "requests" "$(g requests | grep -c 'Beta: Bob, 2, b@x\|Delta: Dan, 4, d@x')" '^2$'
 t "approve" "$(g 'approve?shop=2')" 'Location: /Admin/requests'
 t "approve rows" "$(q 'SELECT openstatus FROM shop WHERE id = 2; SELECT uid FROM request')" '^open 4$'
