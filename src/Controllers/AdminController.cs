@@ -50,6 +50,7 @@ namespace belletra.com.Controllers
         }
         public ActionResult requests()
         {
+            if (Session["admin"] == null) return RedirectToAction("Login");
             List<Request> r = new List<Request>();
             foreach (Request req in db.Requests)
             {
@@ -96,6 +97,7 @@ namespace belletra.com.Controllers
         }
         public ActionResult approve(int shop)
         {
+            if (Session["admin"] == null) return RedirectToAction("Login");
             foreach(Models.shop s in db.shops)
             {
                 if(s.Id==shop)
@@ -149,6 +151,7 @@ namespace belletra.com.Controllers
         }
         public ActionResult remove(int id)
         {
+            if (Session["admin"] == null) return RedirectToAction("Login");
             shop s = db.shops.First(c => c.Id == id);
             s.OpenStatus = "pending";
             shopproduct p=db.shopproducts.First(c=>c.sid==id);
