@@ -81,7 +81,7 @@ namespace belletra.com.Controllers
             List<temp> list = new List<temp>();
             int i = 0;
             temp tmp;
-            foreach (shopowner s in owners)
+            foreach (shopowner s in owners.Where(o => sh.Any(c => c.Id == o.sid)))
             {
                 tmp = new temp();
                 tmp.sName = sh.ElementAt(i).Name;
