@@ -46,7 +46,7 @@ namespace belletra.com.Controllers
                 Session["admin"] = user; 
                 return View();
             }
-            catch (Exception e) { return RedirectToAction("Login"); }
+            catch (InvalidOperationException) { return RedirectToAction("Login"); }
         }
         public ActionResult requests()
         {
