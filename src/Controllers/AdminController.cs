@@ -126,16 +126,16 @@ namespace belletra.com.Controllers
             List<Models.shop> sh = new List<Models.shop>();
             foreach (shopowner s in owners)
             {
-                bool sh2 = false;
+                bool found = false;
                 foreach (Models.shop sp in db.shops)
                 {
                     if (s.sid == sp.Id && sp.OpenStatus.Equals("pending"))
                     {
                         sh.Add(sp);
-                        sh2 = true;
+                        found = true;
                     }
                 }
-                if(sh2==false)
+                if(found==false)
                 {
                     foreach(Request req in db.Requests)
                     {
