@@ -78,12 +78,12 @@ namespace belletra.com.Controllers
                     }
                 }
             }
-            List<temp> list = new List<temp>();
+            List<row> list = new List<row>();
             int i = 0;
-            temp tmp;
+            row tmp;
             foreach (shopowner s in owners.Where(o => sh.Any(c => c.Id == o.sid)))
             {
-                tmp = new temp();
+                tmp = new row();
                 tmp.sName = sh.ElementAt(i).Name;
                 tmp.shopId = sh.ElementAt(i).Id;
                 tmp.Name = s.Name;

@@ -18,5 +18,5 @@ namespace belletra.com.Models
     [Table] public class shopowner { [Column] public int Id; [Column] public string Name; [Column] public string Contact; [Column] public string Email; [Column] public int sid; }
     [Table] public class shopproduct { [Column] public int pid; [Column] public int sid; }
     [Table] public class Request { [Column(IsPrimaryKey = true, IsDbGenerated = true)] public int Id; [Column] public int uid; }
-    public class temp { public string sName; public int shopId; public string Name; public string Contact; public string Email; }
+    public class row { public string sName; public int shopId; public string Name; public string Contact; public string Email; }
 }
