@@ -6,11 +6,10 @@ curl -s --retry 30 --retry-delay 2 $U/Admin/Login >/dev/null
 q() { psql -tAq $DB -c "$1" | xargs; }
 g() { curl -s -i -b $J -c $J "$U/Admin/$@"; }
 t() { if echo "$2" | grep -q "$3"; then P=$((P+1)); else F=$((F+1)); echo "FAIL: $1"; fi; }
-q "TRUNCATE admin, shop, shopowner, shopproduct, request RESTART IDENTITY;
+q "TRUNCATE admin, shop, shopowner, request RESTART IDENTITY;
 INSERT INTO admin VALUES ('boss', 'pw');
 INSERT INTO shop (name, openstatus) VALUES ('Alpha', 'open'), ('Beta', 'pending'), ('Gamma', 'open'), ('Delta', 'pending');
 INSERT INTO shopowner (name, contact, email, sid) VALUES ('Ann', '1', 'a@x', 1), ('Bob', '2', 'b@x', 2), ('Cid', '3', 'c@x', 3), ('Dan', '4', 'd@x', 4);
-INSERT INTO shopproduct VALUES (3, 1);
 INSERT INTO request (uid) VALUES (1), (2), (4);" >/dev/null
 t "login" "$(g Login)" 'name="pass"'
 t "sign-in" "$(g Admin -d 'name=boss&pass=pw' | grep -o 'Alpha\|Gamma\|Beta\|Delta' | xargs)" '^Alpha Gamma$'

@@ -154,7 +154,6 @@ namespace belletra.com.Controllers
             if (Session["admin"] == null) return RedirectToAction("Login");
             shop s = db.shops.First(c => c.Id == id);
             s.OpenStatus = "pending";
-            shopproduct p=db.shopproducts.FirstOrDefault(c=>c.sid==id);
             shopowner so=db.shopowners.First(c=>c.sid==id);
             Request r = new Request();
             r.uid = so.Id;

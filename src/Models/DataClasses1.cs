@@ -10,13 +10,11 @@ namespace belletra.com.Models
         public Table<admin> admins => GetTable<admin>();
         public Table<shop> shops => GetTable<shop>();
         public Table<shopowner> shopowners => GetTable<shopowner>();
-        public Table<shopproduct> shopproducts => GetTable<shopproduct>();
         public Table<Request> Requests => GetTable<Request>();
     }
     [Table] public class admin { [Column] public string Name; [Column] public string Password; }
     [Table] public class shop { [Column(IsPrimaryKey = true)] public int Id; [Column] public string Name; [Column] public string OpenStatus; }
     [Table] public class shopowner { [Column] public int Id; [Column] public string Name; [Column] public string Contact; [Column] public string Email; [Column] public int sid; }
-    [Table] public class shopproduct { [Column] public int pid; [Column] public int sid; }
     [Table] public class Request { [Column(IsPrimaryKey = true, IsDbGenerated = true)] public int Id; [Column] public int uid; }
     public class row { public string sName; public int shopId; public string Name; public string Contact; public string Email; }
 }
